@@ -106,13 +106,13 @@ namespace Braki {
         }
         public void Mar() {
             Try(0);
-            if(Temp == 0)
+            if(Count == 0)
                 Console.WriteLine("Задача нерешаема");
         }
-        public int Temp = 0;
+        public int Count = 0;
         public void Print() {
-            Temp++;
-            if(Temp == 1) {
+            Count++;
+            if(Count == 1) {
                 Console.Write("№ | ");
                 for( int i = 1; i <= Size; i++ )
                     Console.Write("m" + i + " ");
@@ -124,7 +124,7 @@ namespace Braki {
                 Console.WriteLine();
             }
 
-            Console.Write(Temp + " | ");
+            Console.Write(Count + " | ");
             for( int i = 0; i < Size; i++ )
                 Console.Write("{0}  ", MMW[i] + 1);
             Console.WriteLine();
