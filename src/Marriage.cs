@@ -79,8 +79,8 @@ namespace Braki {
             d = 0;
             int rm = RWM[nw][nm];
             while((Stabil==true) && (d<rm)) {
-                int rd1 = PWM[nw][d++];
-                if(rd1<nm && RMW[rd1][nw]<RMW[rd1][MMW[rd1]]) {
+                int m = PWM[nw][d++];
+                if(m<nm && RMW[m][nw]<RMW[m][MMW[m]]) {
                     Stabil = false;
                 }
             }
